@@ -122,7 +122,7 @@ public class JobTests {
         Assert.Equal(100, Energy.actualEnergy);
         Player.position = Vector3.zero;
         Energy.actualEnergy = 10;
-        Play("1", "30 LeftShift");
+        Play("1", "12 LeftShift");
         Assert.Equal(0, Energy.actualEnergy);
         Assert.False(Energy.multiplierIsActive);
     }
