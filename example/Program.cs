@@ -181,8 +181,8 @@ public class Game {
             body.transform.position = to;
         }
 
-        var box = player.GetComponent<BoxCollider>();
-        foreach (var trigger in All<BoxCollider>().Where(c => c.isTrigger && c.gameObject.activeInHierarchy)) {
+        var box = player?.GetComponent<BoxCollider>();
+        foreach (var trigger in All<BoxCollider>().Where(c => box != null && c.isTrigger && c.gameObject.activeInHierarchy)) {
             Vector3 d = box.transform.position - trigger.transform.position, reach = (box.size + trigger.size) * 0.5f;
             bool now = Math.Abs(d.x) < reach.x && Math.Abs(d.y) < reach.y && Math.Abs(d.z) < reach.z;
             bool was = touching.Contains(trigger);
