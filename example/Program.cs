@@ -95,7 +95,6 @@ public class Game {
         cam.horizontalSpeed = 2;
         cam.verticalSpeed = 2;
         cam.limitY = 45;
-        cam.rotation_smooth = 4;
 
         var movement = p.AddComponent<PlayerMovement>();
         movement.camTransform = cam.transform;
@@ -141,7 +140,7 @@ public class Game {
         manager.ship = Obj("Ship");
     }
 
-    static void Send(MonoBehaviour script, string message, params object[] args) {
+    public static void Send(MonoBehaviour script, string message, params object[] args) {
         script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, args);
     }
 

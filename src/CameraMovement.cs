@@ -17,7 +17,7 @@ public class CameraMovement : MonoBehaviour {
 
     public float rotation_smooth = 4;
 
-    void FixedUpdate() {
+    void Update() {
 		Move ();
 	}
 
@@ -36,8 +36,8 @@ public class CameraMovement : MonoBehaviour {
 		pivot_y_Rotation = Mathf.Clamp (pivot_y_Rotation, -limitY, limitY);
 
 		Quaternion _rotation = Quaternion.Euler (pivot_y_Rotation, pivot_x_Rotation, 0);
-		// Smoothing by deltaTime inside FixedUpdate eases toward the target rotation; a higher
-		// rotation_smooth snaps faster.
+		// Smoothing by deltaTime eases toward the target rotation; a higher rotation_smooth snaps
+		// faster.
 		transform.rotation = Quaternion.Lerp (transform.rotation, _rotation, Time.deltaTime * rotation_smooth);
 
 		transform.position = Vector3.Lerp (transform.position, player.transform.position + offset, Time.deltaTime * 12);

@@ -52,7 +52,7 @@ public class PlayerBehaviour : MonoBehaviour {
         energySlider.value = actualEnergy;
 
         // Running energy is not spent or drained while standing on an altar.
-        if (!onAltar) {
+        if (!onAltar || Input.GetKeyUp(KeyCode.LeftShift)) {
             UseEnergyForRunning();
         }
 
@@ -92,6 +92,8 @@ public class PlayerBehaviour : MonoBehaviour {
                 }  else {
 
 					multiplierIsActive = false;
+
+					fireTrail.gameObject.SetActive(false);
 
 				}
 

@@ -13,12 +13,11 @@ public class TurboBar : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// percent 1 gives height 0 and yPos 0; percent 0 gives height 100 and yPos 10000 divided by
-	/// MinY.
+	/// percent 1 leaves the filler at MaxY; percent 0 lowers it by its height, to MinY.
 	/// </summary>
 	public void Set(float percent) {
-        float height = ((1f - percent) * 100);
-        float yPos = 100f / MinY * height;
+        float height = ((1f - percent) * barSizeY);
+        float yPos = MaxY - height;
         Vector3 pos = barFiller.localPosition;
         pos.y = yPos;
         barFiller.localPosition = pos;

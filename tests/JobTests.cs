@@ -130,16 +130,15 @@ public class JobTests {
     [Fact]
     public void AltarChargesOnShiftReleaseAndHidesOnLeaving() {
         game.Load(1);
-        Play("30 LeftShift", "1");
+        game.Line("30 LeftShift");
         Player.position = new Vector3(0, 0, 12);
-        game.Line("30");
-        Assert.Matches("ritual=True .* minigame=True", game.Line("1 LeftShift"));
+        Assert.Matches("ritual=True .* minigame=True", game.Line("30 LeftShift"));
         float energy = Energy.actualEnergy, value = Altar.actualValue;
         game.Line("1");
         Assert.Equal(energy + value * 20, Energy.actualEnergy, 3);
         Assert.Equal(1, Altar.life);
         Player.position = Vector3.zero;
-        Assert.Matches("ritual=False .* minigame=False", game.Line("1"));
+        Assert.Matches("turbo=False fire=False ritual=False .* minigame=False", game.Line("1"));
     }
 
     [Fact]
@@ -211,5 +210,7 @@ public class JobTests {
     public void TurboBarMovesItsFiller() {
         game.Load(1);
         Assert.Contains("bar=-75 ", game.Line("Set 0.25"));
+        Game.Send(Game.Get<TurboBar>(), "Start");
+        Assert.Contains("bar=-150 ", game.Line("Set 0.25"));
     }
 }
