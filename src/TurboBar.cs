@@ -16,8 +16,8 @@ public class TurboBar : MonoBehaviour {
 	/// percent 1 leaves the filler at MaxY; percent 0 lowers it by its height, to MinY.
 	/// </summary>
 	public void Set(float percent) {
-        float height = ((1f - percent) * barSizeY);
-        float yPos = MaxY - height;
+        float height = (percent * barSizeY);
+        float yPos = MinY + height;
         Vector3 pos = barFiller.localPosition;
         pos.y = yPos;
         barFiller.localPosition = pos;
