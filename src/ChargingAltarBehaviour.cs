@@ -28,10 +28,10 @@ public class ChargingAltarBehaviour : MonoBehaviour {
 
     void Awake () {
 
-        GameObject tempGameObject = GameObject.FindGameObjectWithTag("MiniGameSlider");
+        GameObject sliderObject = GameObject.FindGameObjectWithTag("MiniGameSlider");
 
-        if (tempGameObject != null) {
-            miniGameSlider = tempGameObject.GetComponent<Slider>();
+        if (sliderObject != null) {
+            miniGameSlider = sliderObject.GetComponent<Slider>();
 
         }
         else {
