@@ -4,8 +4,8 @@ public class CameraMovement : MonoBehaviour {
 
     public GameObject player;
 
-    private float pivot_y_Rotation;
-    private float pivot_x_Rotation;
+    private float pitch;
+    private float yaw;
 
     public bool invertedY;
     public float limitY;
@@ -30,12 +30,12 @@ public class CameraMovement : MonoBehaviour {
 			_p = -_p;
 		}
 
-		pivot_x_Rotation += (_h * horizontalSpeed);
-		pivot_y_Rotation += (_p * verticalSpeed);
+		yaw += (_h * horizontalSpeed);
+		pitch += (_p * verticalSpeed);
 		// Only pitch is clamped; yaw accumulates without bound.
-		pivot_y_Rotation = Mathf.Clamp (pivot_y_Rotation, -limitY, limitY);
+		pitch = Mathf.Clamp (pitch, -limitY, limitY);
 
-		Quaternion _rotation = Quaternion.Euler (pivot_y_Rotation, pivot_x_Rotation, 0);
+		Quaternion _rotation = Quaternion.Euler (pitch, yaw, 0);
 		// Smoothing by deltaTime eases toward the target rotation; a higher rotation_smooth snaps
 		// faster.
 		transform.rotation = Quaternion.Lerp (transform.rotation, _rotation, Time.deltaTime * rotation_smooth);
