@@ -1,5 +1,5 @@
-// One short test a job of ../shared/JOBS.md, played through the host's scenes and input lines,
-// then the rules that the jobs rest on.
+// One short test for each thing the menu and the level offer, played through the host's scenes
+// and input lines, then the rules that those rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
